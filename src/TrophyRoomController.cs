@@ -19,7 +19,7 @@ public class TrophyRoomController : MonoBehaviour
     {
         // Loads the saved trophy list from PlayerPrefs; with no save the stored default "[]" gives
         // an empty array.
-        fishNew = JsonHelper.fromJson<Fish>(getTrophyRoom());
+        fishNew = JsonHelper.fromJson(getTrophyRoom());
         if (fishNew.Length == 0)
         {
             // With no save, the room starts with 38 empty slots; the list children are created in

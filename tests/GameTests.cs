@@ -94,6 +94,8 @@ public class GameTests
         Assert.Equal("$60", text("MoneyEarnedText"));
         Assert.Equal("60", text("MoneyText"));
         Assert.Equal(0, find("Net").childCount);
+        // The fish shown in the net at the surface touch nothing, so the hook is ready again.
+        Assert.True(find<BoxCollider2D>("Hook").enabled);
         Assert.Equal(Scenes.species * 4, find("FishSpawn").childCount);
         Assert.NotNull(GameObject.Find("NetSizeButton"));
         Assert.NotNull(GameObject.Find("NewBadge"));

@@ -99,12 +99,13 @@ public class GameTests
         Assert.Equal(Scenes.species * 4, find("FishSpawn").childCount);
         Assert.NotNull(GameObject.Find("NetSizeButton"));
         Assert.NotNull(GameObject.Find("NewBadge"));
-        Assert.Equal(new[] { true, true }, first(PlayerPrefs.GetString("trophy_room")));
+        Assert.Equal(new[] { true, true }, saved(0));
     }
 
-    static bool[] first(string json)
+    // The collected and isNew flags of one saved trophy slot.
+    static bool[] saved(int slot)
     {
-        Fish fish = JsonHelper.fromJson(json)[0];
+        Fish fish = JsonHelper.fromJson(PlayerPrefs.GetString("trophy_room"))[slot];
         return new[] { fish.collected, fish.isNew };
     }
 
@@ -208,7 +209,7 @@ public class GameTests
         Shell.run("tap TrophyCloseButton");
         Assert.Null(GameObject.Find("NewBadge"));
         Shell.start();
-        Assert.Equal(new[] { true, false }, new[] { JsonHelper.fromJson(PlayerPrefs.GetString("trophy_room"))[2].collected, JsonHelper.fromJson(PlayerPrefs.GetString("trophy_room"))[2].isNew });
+        Assert.Equal(new[] { true, false }, saved(2));
     }
 
     [Fact]

@@ -208,8 +208,12 @@ public class GameTests
         Assert.False(list.GetChild(0).Find("NewText").gameObject.activeSelf);
         Shell.run("tap TrophyCloseButton");
         Assert.Null(GameObject.Find("NewBadge"));
+        // The next start reads the saved list back: still caught, no longer new.
         Shell.start();
-        Assert.Equal(new[] { true, false }, saved(2));
+        Shell.run("tap TrophyButton");
+        list = find("ListFish");
+        Assert.Equal("fish2", list.GetChild(2).Find("FishImage").GetComponent<Image>().sprite.name);
+        Assert.False(list.GetChild(2).Find("NewText").gameObject.activeSelf);
     }
 
     [Fact]

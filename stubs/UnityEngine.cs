@@ -161,7 +161,8 @@ namespace UnityEngine
             copy.transform.position = position;
             foreach (Object o in map.Values)
             {
-                for (System.Type t = o.GetType(); o is Component && !(o is Transform) && t != typeof(Component); t = t.BaseType)
+                if (!(o is Component) || o is Transform) continue;
+                for (System.Type t = o.GetType(); t != typeof(Component); t = t.BaseType)
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {

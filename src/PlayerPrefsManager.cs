@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class PlayerPrefsManager : MonoBehaviour
@@ -74,37 +75,37 @@ public class PlayerPrefsManager : MonoBehaviour
     public void setMoneyPerMin(double mps)
     {
         // Stored as a string, because PlayerPrefs has no double type.
-        PlayerPrefs.SetString(MONEY_PER_MIN, mps.ToString());
+        PlayerPrefs.SetString(MONEY_PER_MIN, mps.ToString(CultureInfo.InvariantCulture));
     }
 
     public double getMoneyPerMin()
     {
         string myValue = PlayerPrefs.GetString(MONEY_PER_MIN, "6");
-        return Double.Parse(myValue);
+        return Double.Parse(myValue, CultureInfo.InvariantCulture);
     }
 
     public void setMoney(double money)
     {
-        PlayerPrefs.SetString(MONEY, money.ToString());
+        PlayerPrefs.SetString(MONEY, money.ToString(CultureInfo.InvariantCulture));
     }
 
     public double getMoney()
     {
-        // Parsing follows the current culture, the same culture ToString used when writing.
+        // Written and parsed in the invariant culture, so a saved total reads the same under any locale.
         string myValue = PlayerPrefs.GetString(MONEY, "0");
-        return Double.Parse(myValue);
+        return Double.Parse(myValue, CultureInfo.InvariantCulture);
     }
 
     public void increaseMoney(double moneyIncrease)
     {
         // Read-modify-write on the stored value, with no cached copy, so every caller sees the
         // latest total.
-        PlayerPrefs.SetString(MONEY, (getMoney() + moneyIncrease).ToString());
+        PlayerPrefs.SetString(MONEY, (getMoney() + moneyIncrease).ToString(CultureInfo.InvariantCulture));
     }
 
     public void reductionMoney(double moneyReduction)
     {
-        PlayerPrefs.SetString(MONEY, (getMoney() - moneyReduction).ToString());
+        PlayerPrefs.SetString(MONEY, (getMoney() - moneyReduction).ToString(CultureInfo.InvariantCulture));
     }
 
     public void setTimePause()

@@ -134,6 +134,25 @@ public class GameTests
     }
 
     [Fact]
+    public void MoneySavedUnderOneLocaleReadsTheSameUnderAnother()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            UnityEngine.Object.FindObjectOfType<MoneyEarnedDialog>().showDialog(12.5);
+            Shell.run("tap CollectButton");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Shell.start();
+            Assert.Equal(12.5, PlayerPrefsManager.instance.getMoney());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void UpgradePaysItsPriceAndRaisesTheLevel()
     {
         PlayerPrefs.SetString("money", "1000");

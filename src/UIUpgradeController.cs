@@ -139,7 +139,7 @@ public class UIUpgradeController : MonoBehaviour
         int netSizeLevel = PlayerPrefsManager.instance.getNetSizeLevel();
         countFishText.text = PlayerPrefsManager.instance.getNetSize() + " FISH";
         // Every upgrade shares one price curve based on its own level.
-        priceUpgradeNetSize = increaseMoney(netSizeLevel);
+        priceUpgradeNetSize = calculatePrice(netSizeLevel);
         if (netSizeLevel >= netSizeMax)
         {
             moneyUpgradeNetSize.text = "MAX";
@@ -156,7 +156,7 @@ public class UIUpgradeController : MonoBehaviour
         int depthLevel = PlayerPrefsManager.instance.getDepthLevel();
         depth = PlayerPrefsManager.instance.getDepth();
         metText.text = depth + "M";
-        priceUpgradeDepth = increaseMoney(depthLevel);
+        priceUpgradeDepth = calculatePrice(depthLevel);
         if (depthLevel >= depthMax)
         {
             moneyUpgradeDepth.text = "MAX";
@@ -171,8 +171,8 @@ public class UIUpgradeController : MonoBehaviour
     private void updateOfflineEarn()
     {
         int offlineEarnLevel = PlayerPrefsManager.instance.getOfflineEarnLevel();
-        priceUpgradeOfflineEarn = increaseMoney(offlineEarnLevel);
-        double value = increaseOfflineEarn(offlineEarnLevel);
+        priceUpgradeOfflineEarn = calculatePrice(offlineEarnLevel);
+        double value = calculateOfflineEarn(offlineEarnLevel);
         earnText.text = "+" + formatNumber(value) + "/MIN";
         // Stores the per-minute earning for the current level each time it is refreshed, including
         // in Start.
@@ -192,18 +192,18 @@ public class UIUpgradeController : MonoBehaviour
     /// Price is 280·e^(0.2231·level), rounded, roughly ×1.25 per level: level 0 costs 280, level 1
     /// costs 350, level 10 costs about 2,617.
     /// </summary>
-    private double increaseMoney(int i)
+    private double calculatePrice(int level)
     {
-        return System.Math.Round(280 * (Math.Pow(Math.E, 0.2231 * i)));
+        return System.Math.Round(280 * (Math.Pow(Math.E, 0.2231 * level)));
     }
 
     /// <summary>
     /// Earning is 6.1·e^(0.225·level), rounded: level 0 gives 6, level 10 gives about 58 per
     /// minute.
     /// </summary>
-    private double increaseOfflineEarn(int i)
+    private double calculateOfflineEarn(int level)
     {
-        return System.Math.Round(6.1 * (Math.Pow(Math.E, 0.225 * i)));
+        return System.Math.Round(6.1 * (Math.Pow(Math.E, 0.225 * level)));
     }
 
     private String formatNumber(double d)

@@ -61,7 +61,7 @@ public class NetController : MonoBehaviour
         fishController.anim.SetBool("Calculate", true);
         //show text
         Transform textAnimationTran = textAnimationGroup.GetChild(i);
-        textAnimationTran.GetComponent<TextAnimation>().playAnimationWithText("+$" + string.Format("{0:n0}", fishController.reward) + string.Empty);
+        textAnimationTran.GetComponent<TextAnimation>().playAnimationWithText("+$" + string.Format("{0:n0}", fishController.reward));
         // Adds up while the coroutines run; showMoneyReward reads the total and then resets it to
         // zero.
         moneyReward += fishController.reward;

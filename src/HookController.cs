@@ -234,13 +234,13 @@ public class HookController : MonoBehaviour
     {
         // Fast speed is a quarter of the depth, at least 20 units per second; depth 200 gives 50,
         // depth 40 gives 20.
-        float value = PlayerPrefsManager.instance.getDepth() / 2;
-        float value2 = value / 2;
+        float halfDepth = PlayerPrefsManager.instance.getDepth() / 2;
+        float speed = halfDepth / 2;
 
-        if (Mathf.Abs(value2) < 20)
+        if (Mathf.Abs(speed) < 20)
         {
-            value2 = 20;
+            speed = 20;
         }
-        return value2;
+        return speed;
     }
 }

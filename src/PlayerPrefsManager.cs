@@ -72,10 +72,10 @@ public class PlayerPrefsManager : MonoBehaviour
         return PlayerPrefs.GetInt(OFFLINE_EARN);
     }
 
-    public void setMoneyPerMin(double mps)
+    public void setMoneyPerMin(double moneyPerMin)
     {
         // Stored as a string, because PlayerPrefs has no double type.
-        PlayerPrefs.SetString(MONEY_PER_MIN, mps.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(MONEY_PER_MIN, moneyPerMin.ToString(CultureInfo.InvariantCulture));
     }
 
     public double getMoneyPerMin()

@@ -100,12 +100,12 @@ public class PlayerPrefsManager : MonoBehaviour
     {
         // Read-modify-write on the stored value, with no cached copy, so every caller sees the
         // latest total.
-        PlayerPrefs.SetString(MONEY, (getMoney() + moneyIncrease).ToString(CultureInfo.InvariantCulture));
+        setMoney(getMoney() + moneyIncrease);
     }
 
     public void reductionMoney(double moneyReduction)
     {
-        PlayerPrefs.SetString(MONEY, (getMoney() - moneyReduction).ToString(CultureInfo.InvariantCulture));
+        setMoney(getMoney() - moneyReduction);
     }
 
     public void setTimePause()
